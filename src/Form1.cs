@@ -85,7 +85,7 @@ namespace VelsaRa
             if (!Directory.Exists(backupDslnf)) { Directory.CreateDirectory(backupDslnf); }
             // The file name starts with the settings folder name; the restore check relies on that
             // prefix.
-            var backupName = Path.Combine(backupDslnf, $"{lstPhotoshopVersions.SelectedItem.ToString()} - {Environment.UserName} - {DateTime.Now.ToString("yyyy-MM-dd_hh_mm_ss")}.zip");
+            var backupName = Path.Combine(backupDslnf, $"{lstPhotoshopVersions.SelectedItem.ToString()} - {Environment.UserName} - {DateTime.Now.ToString("yyyy-MM-dd_HH_mm_ss")}.zip");
             // The zip holds the folder's contents without the folder itself, so restore extracts
             // into a new folder and renames it.
             ZipFile.CreateFromDirectory(Path.Combine(adobeDslnf, lstPhotoshopVersions.SelectedItem.ToString()), backupName);

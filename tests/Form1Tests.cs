@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -36,6 +37,8 @@ namespace VelsaRa.Tests
             form?.Close();
             Directory.Delete(appData, true);
             DeleteBackups();
+            Environment.SetEnvironmentVariable("TZ", null);
+            TimeZoneInfo.ClearCachedData();
         }
 
         // Backups lies beside the test host, the executable of this process.
@@ -122,12 +125,21 @@ namespace VelsaRa.Tests
         [Fact]
         public void BackupZipsTheFolderContentsAndListsIt()
         {
+            // A zone where it is now the afternoon, when a 12-hour stamp would be off by 12 hours.
+            var offset = (15 - DateTime.UtcNow.Hour + 24) % 24;
+            offset = offset > 14 ? offset - 24 : offset;
+            Environment.SetEnvironmentVariable("TZ", $"Etc/GMT{(offset > 0 ? "-" : "+")}{Math.Abs(offset)}");
+            TimeZoneInfo.ClearCachedData();
+            var before = DateTime.Now.AddSeconds(-1);
             Open();
             Select("lstPhotoshopVersions", Live);
             Click("btnBackup");
 
             var zip = Assert.Single(Directory.GetFiles(backups, "*.zip"));
-            Assert.StartsWith($"{Live} - {Environment.UserName} - ", Path.GetFileName(zip));
+            var prefix = $"{Live} - {Environment.UserName} - ";
+            Assert.StartsWith(prefix, Path.GetFileName(zip));
+            var stamp = Path.GetFileNameWithoutExtension(zip).Substring(prefix.Length);
+            Assert.InRange(DateTime.ParseExact(stamp, "yyyy-MM-dd_HH_mm_ss", CultureInfo.InvariantCulture), before, DateTime.Now);
             using (var archive = ZipFile.OpenRead(zip))
             {
                 Assert.Equal("prefs.psp", Assert.Single(archive.Entries).FullName);
