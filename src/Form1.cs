@@ -80,15 +80,15 @@ namespace VelsaRa
 
             this.Cursor = Cursors.WaitCursor;
 
-            var adobeDslnf = Path.Combine(Environment.GetEnvironmentVariable("APPDATA"), "Adobe");
-            var backupDslnf = Path.Combine(Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath), "Backups");
-            if (!Directory.Exists(backupDslnf)) { Directory.CreateDirectory(backupDslnf); }
+            var adobeDir = Path.Combine(Environment.GetEnvironmentVariable("APPDATA"), "Adobe");
+            var backupDir = Path.Combine(Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath), "Backups");
+            if (!Directory.Exists(backupDir)) { Directory.CreateDirectory(backupDir); }
             // The file name starts with the settings folder name; the restore check relies on that
             // prefix.
-            var backupName = Path.Combine(backupDslnf, $"{lstPhotoshopVersions.SelectedItem.ToString()} - {Environment.UserName} - {DateTime.Now.ToString("yyyy-MM-dd_HH_mm_ss")}.zip");
+            var backupName = Path.Combine(backupDir, $"{lstPhotoshopVersions.SelectedItem.ToString()} - {Environment.UserName} - {DateTime.Now.ToString("yyyy-MM-dd_HH_mm_ss")}.zip");
             // The zip holds the folder's contents without the folder itself, so restore extracts
             // into a new folder and renames it.
-            ZipFile.CreateFromDirectory(Path.Combine(adobeDslnf, lstPhotoshopVersions.SelectedItem.ToString()), backupName);
+            ZipFile.CreateFromDirectory(Path.Combine(adobeDir, lstPhotoshopVersions.SelectedItem.ToString()), backupName);
 
             LoadBackups();
             this.Cursor = Cursors.Default;
@@ -113,11 +113,11 @@ namespace VelsaRa
                 MessageBox.Show(this, "This backup is for a different version of Photoshop! Select the correct version of Photoshop and then restore.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
-            var adobeDslnf = Path.Combine(Environment.GetEnvironmentVariable("APPDATA"), "Adobe");
-            var backupDslnf = Path.Combine(Path.Combine(Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath), "Backups"), lstBackups.SelectedItem.ToString());
-            var settingsDir = Path.Combine(adobeDslnf, lstPhotoshopVersions.SelectedItem.ToString());
+            var adobeDir = Path.Combine(Environment.GetEnvironmentVariable("APPDATA"), "Adobe");
+            var backupZip = Path.Combine(Path.Combine(Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath), "Backups"), lstBackups.SelectedItem.ToString());
+            var settingsDir = Path.Combine(adobeDir, lstPhotoshopVersions.SelectedItem.ToString());
 
-            if (MessageBox.Show(this, $"Would you like to restore {Path.GetFileName(backupDslnf)} to {Path.GetFileName(settingsDir)}?", "Restore Settings", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question) == DialogResult.Yes)
+            if (MessageBox.Show(this, $"Would you like to restore {Path.GetFileName(backupZip)} to {Path.GetFileName(settingsDir)}?", "Restore Settings", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question) == DialogResult.Yes)
             {
                 // Only one earlier copy is kept, and Directory.Move fails if the target already
                 // exists, so any older copy is removed first.
@@ -130,13 +130,13 @@ namespace VelsaRa
 
                 // The live folder has just been moved away, so the backup is extracted to a
                 // separate folder under Adobe and renamed into place.
-                var keepExtractDir = Path.Combine(adobeDslnf, "Restored Photoshop Settings");
-                if (!Directory.Exists(keepExtractDir)) { Directory.CreateDirectory(keepExtractDir); }
-                System.IO.Compression.ZipFile.ExtractToDirectory(backupDslnf, keepExtractDir);
-                string[] dirs = Directory.GetDirectories(keepExtractDir);
-                Directory.Move(keepExtractDir, settingsDir);
+                var extractDir = Path.Combine(adobeDir, "Restored Photoshop Settings");
+                if (!Directory.Exists(extractDir)) { Directory.CreateDirectory(extractDir); }
+                System.IO.Compression.ZipFile.ExtractToDirectory(backupZip, extractDir);
+                string[] dirs = Directory.GetDirectories(extractDir);
+                Directory.Move(extractDir, settingsDir);
 
-                MessageBox.Show(this, $"Restored {Path.GetFileName(backupDslnf)} to {Path.GetFileName(settingsDir)}", "Restored", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBox.Show(this, $"Restored {Path.GetFileName(backupZip)} to {Path.GetFileName(settingsDir)}", "Restored", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 // The list is reloaded so the new "-backup" folder shows up.
                 LoadAdobeVersions();
             }
