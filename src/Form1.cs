@@ -57,16 +57,14 @@ namespace VelsaRa
         /// </summary>
         private bool CheckPhotoshopIsRunning()
         {
-            bool retVal = false;
-            var dsn = Process.GetProcessesByName("Photoshop");
+            var processes = Process.GetProcessesByName("Photoshop");
 
-
-            foreach (var dc in dsn)
+            foreach (var process in processes)
             {
                 MessageBox.Show(this, "Photoshop appears to be running. Please close it before backing up or restoring settings.", "Close Photoshop", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return true;
             }
-            return retVal;
+            return false;
         }
 
         private void btnBackup_Click(object sender, EventArgs e)
