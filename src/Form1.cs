@@ -131,7 +131,6 @@ namespace VelsaRa
                 var extractDir = Path.Combine(adobeDir, "Restored Photoshop Settings");
                 if (!Directory.Exists(extractDir)) { Directory.CreateDirectory(extractDir); }
                 System.IO.Compression.ZipFile.ExtractToDirectory(backupZip, extractDir);
-                string[] dirs = Directory.GetDirectories(extractDir);
                 Directory.Move(extractDir, settingsDir);
 
                 MessageBox.Show(this, $"Restored {Path.GetFileName(backupZip)} to {Path.GetFileName(settingsDir)}", "Restored", MessageBoxButtons.OK, MessageBoxIcon.Information);
